@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class EpisodeLockScript : MonoBehaviour
+{
+    public EpisodeLockScript()
+    {
+    }
+
+    public void removeLockOverlay()
+    {
+        // Deactivating this object hides the overlay and all its children.
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class LevelScript : MonoBehaviour {
+
+    void Start() {
+
+        // Characters 5 and 6 hold the level number within the episode, e.g. "04" gives index 3.
+        string tempString = this.gameObject.name.Substring(5, 2);
+        int tempInt = 1;
+        int.TryParse(tempString, out tempInt);
+
+        tempInt--;
+        // levelUnlockArray holds how many levels of each episode are unlocked.
+        if (tempInt < UserPrefs.levelUnlockArray[UserPrefs.currentEpisode - 1]) {
+
+            this.gameObject.GetComponentInChildren<LockScript>().removeLock();
+        }
+
+    }
+
+    void OnClick() {
+
+        string tempString = this.gameObject.name.Substring(5, 2);
+        int tempInt = 1;
+        int.TryParse(tempString, out tempInt);
+
+        tempInt--;
+
+        // An index equal to the unlock count also plays, i.e. the first level after those
+        // unlocked.
+        if (tempInt <= UserPrefs.levelUnlockArray[UserPrefs.currentEpisode - 1]) {
+
+            // Converts to a global level number, e.g. index 2 of episode 2 with 10 levels per
+            // episode gives 13.
+            UserPrefs.currentLevel = (tempInt + 1) + ((UserPrefs.currentEpisode - 1) * UserPrefs.levelsPerEpisode);
+
+            GA.API.Design.NewEvent("ELevels:" + UserPrefs.currentEpisode + ":" + UserPrefs.currentLevel);
+
+            Application.LoadLevel("LoadingScene");
+        }
+    }
+}
