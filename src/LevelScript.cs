@@ -26,9 +26,8 @@ public class LevelScript : MonoBehaviour {
 
         tempInt--;
 
-        // An index equal to the unlock count also plays, i.e. the first level after those
-        // unlocked.
-        if (tempInt <= UserPrefs.levelUnlockArray[UserPrefs.currentEpisode - 1]) {
+        // Only an unlocked level plays, as Start shows it: an index below the unlock count.
+        if (tempInt < UserPrefs.levelUnlockArray[UserPrefs.currentEpisode - 1]) {
 
             // Converts to a global level number, e.g. index 2 of episode 2 with 10 levels per
             // episode gives 13.

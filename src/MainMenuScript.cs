@@ -172,6 +172,7 @@ public class MainMenuScript : MonoBehaviour {
             UserPrefs.isGoogleFirstTimeSignIn = true;
 
             GameObject.FindGameObjectWithTag("GoogleBTN").SetActive(false);
+            gameCircleBTNPanel = GameObject.FindGameObjectWithTag("GameCircleBTNPanel").GetComponent<UIPanel>();
             gameCircleBTNPanel.alpha = 1.0f;
 
             UserPrefs.Save();

@@ -178,9 +178,9 @@ public class StoreMenuScript : MonoBehaviour {
 
 		}
 		
-		// Escape repeats the Back button path; holding or pressing it again schedules further
-		// unloads.
-		if(Input.GetKeyDown (KeyCode.Escape))
+		// Only BackBTN handles Escape, as the Back button: one press schedules one unload,
+		// however many objects carry this script.
+		if(this.gameObject.name.Equals("BackBTN") && Input.GetKeyDown (KeyCode.Escape))
 		{
 			Debug.Log("BackBTN");
 			iTween.MoveTo(panel1,iTween.Hash("position",new Vector3(0f,1000f,0f),"islocal",true,"time",2f));
