@@ -10,16 +10,13 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static Dictionary<string, int> values;
 
-		static string folder {
-			get { return Environment.GetEnvironmentVariable("PLAYERPREFS_DIR") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PlayerPrefs"); }
+		static string file {
+			get { return Path.Combine(Environment.GetEnvironmentVariable("PLAYERPREFS_DIR") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PlayerPrefs"), "prefs.txt"); }
 		}
 
 		// Read from the file on first use.
 		static Dictionary<string, int> saved {
-			get {
-				string file = Path.Combine(folder, "prefs.txt");
-				return values ??= File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
-			}
+			get { return values ??= File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>(); }
 		}
 
 		public static int GetInt(string key, int defaultValue) { return saved.TryGetValue(key, out int value) ? value : defaultValue; }
@@ -27,8 +24,8 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { saved[key] = value; }
 
 		public static void Save() {
-			Directory.CreateDirectory(folder);
-			File.WriteAllLines(Path.Combine(folder, "prefs.txt"), saved.Select(p => p.Key + "=" + p.Value));
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllLines(file, saved.Select(p => p.Key + "=" + p.Value));
 		}
 	}
 }
