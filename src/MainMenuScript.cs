@@ -181,16 +181,17 @@ public class MainMenuScript : MonoBehaviour {
 
     private void loadMoPubInterstitalAd() {
 
-        // A request is sent only when no ad is loaded or loading; polling then waits for it.
+        // A request is sent only when no ad is loaded or loading; polling then shows a loaded ad
+        // or waits for it.
         if (MoPubAndroidManager.INTERSTITIAL_AD_STATE != MoPubAndroidManager.INTERSTITIAL_STATES.MOPUB_AD_LOADED) {
 
             if (MoPubAndroidManager.INTERSTITIAL_AD_STATE != MoPubAndroidManager.INTERSTITIAL_STATES.MOPUB_AD_LOADING) {
 
                 MoPubAndroid.requestInterstitalAd("YOUR_MOPUB_AD_UNIT_ID");
             }
-
-            showMoPubInterstitalAd();
         }
+
+        showMoPubInterstitalAd();
     }
 
     private void showMoPubInterstitalAd() {

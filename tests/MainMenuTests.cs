@@ -35,6 +35,14 @@ public class MainMenuTests : Launch {
 		Assert.Equal(3, Upsight.requests.Count);
 		Assert.Equal(1, MoPubAndroid.requests);
 		Assert.Equal(1, MoPubAndroid.shown);
+
+		// An ad that loaded after the last visit ended is shown on the next one.
+		Application.LoadLevel("MainMenuScene");
+		MoPubAndroidManager.INTERSTITIAL_AD_STATE = MoPubAndroidManager.INTERSTITIAL_STATES.MOPUB_AD_LOADED;
+		MainMenuScene();
+		Engine.Frame();
+		Assert.Equal(1, MoPubAndroid.requests);
+		Assert.Equal(2, MoPubAndroid.shown);
 	}
 
 	[Theory]
