@@ -38,6 +38,7 @@ public class MainMenuTests : Launch {
 
 		// An ad that loaded after the last visit ended is shown on the next one.
 		Application.LoadLevel("MainMenuScene");
+		Engine.Frame();
 		MoPubAndroidManager.INTERSTITIAL_AD_STATE = MoPubAndroidManager.INTERSTITIAL_STATES.MOPUB_AD_LOADED;
 		MainMenuScene();
 		Engine.Frame();
