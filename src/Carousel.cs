@@ -18,8 +18,8 @@ public class Carousel : MonoBehaviour
     /// <summary>
     /// Rotation offset, always kept in 0..7 by SlideLeft and SlideRight.
     /// </summary>
-    private int i;
-    private float[,] array;
+    private int offset;
+    private float[,] slotPositions;
     private float startPos;
     private float speed;
 
@@ -36,7 +36,7 @@ public class Carousel : MonoBehaviour
 
         // Row k holds the local position of the (k+1)th episode at Start. Rows are read once here
         // and never refreshed.
-        array = new float[8, 3] {{episode01.transform.localPosition.x,
+        slotPositions = new float[8, 3] {{episode01.transform.localPosition.x,
                         episode01.transform.localPosition.y, episode01.transform.localPosition.z},
                     {episode02.transform.localPosition.x, episode02.transform.localPosition.y,
                         episode02.transform.localPosition.z},
@@ -53,7 +53,7 @@ public class Carousel : MonoBehaviour
                     {episode08.transform.localPosition.x, episode08.transform.localPosition.y,
                         episode08.transform.localPosition.z}};
 
-        i = 0;
+        offset = 0;
         speed = 1.5f;
         
         // For the first 0.5 seconds, panels keep their authored sprite depths.
@@ -71,7 +71,7 @@ public class Carousel : MonoBehaviour
         {
             float distance = Input.mousePosition.x - startPos;
             // Drags shorter than 100 screen pixels either way are ignored. A rightward drag calls
-            // SlideLeft, which increments i.
+            // SlideLeft, which increments offset.
             if (distance > 100f)
             {
                 SlideLeft();
@@ -84,96 +84,96 @@ public class Carousel : MonoBehaviour
     }
 
     /// <summary>
-    /// Episode n tweens to slot (i + n - 1) % 8. For i = 2, episode07 lands in slot 0 and episode01
-    /// in slot 2.
+    /// Episode n tweens to slot (offset + n - 1) % 8. For offset = 2, episode07 lands in slot 0 and
+    /// episode01 in slot 2.
     /// </summary>
     void move()
     {
         iTween.MoveTo(episode01, iTween.Hash("position", new Vector3(
-            array[i, 0], array[i, 1], array[i, 2]),
+            slotPositions[offset, 0], slotPositions[offset, 1], slotPositions[offset, 2]),
             "islocal", true, "time", speed));
-        iTween.MoveTo(episode02, iTween.Hash("position", new Vector3(array[(i + 1) % 8, 0],
-            array[(i + 1) % 8, 1], array[(i + 1) % 8, 2]),
+        iTween.MoveTo(episode02, iTween.Hash("position", new Vector3(slotPositions[(offset + 1) % 8, 0],
+            slotPositions[(offset + 1) % 8, 1], slotPositions[(offset + 1) % 8, 2]),
             "islocal", true, "time", speed));
         iTween.MoveTo(episode03, iTween.Hash("position", new Vector3(
-            array[(i + 2) % 8, 0], array[(i + 2) % 8, 1], array[(i + 2) % 8, 2]),
+            slotPositions[(offset + 2) % 8, 0], slotPositions[(offset + 2) % 8, 1], slotPositions[(offset + 2) % 8, 2]),
             "islocal", true, "time", speed));
         iTween.MoveTo(episode04, iTween.Hash("position", new Vector3(
-            array[(i + 3) % 8, 0], array[(i + 3) % 8, 1], array[(i + 3) % 8, 2]),
+            slotPositions[(offset + 3) % 8, 0], slotPositions[(offset + 3) % 8, 1], slotPositions[(offset + 3) % 8, 2]),
             "islocal", true, "time", speed));
         iTween.MoveTo(episode05, iTween.Hash("position", new Vector3(
-            array[(i + 4) % 8, 0], array[(i + 4) % 8, 1], array[(i + 4) % 8, 2]),
+            slotPositions[(offset + 4) % 8, 0], slotPositions[(offset + 4) % 8, 1], slotPositions[(offset + 4) % 8, 2]),
             "islocal", true, "time", speed));
         iTween.MoveTo(episode06, iTween.Hash("position", new Vector3(
-            array[(i + 5) % 8, 0], array[(i + 5) % 8, 1], array[(i + 5) % 8, 2]),
+            slotPositions[(offset + 5) % 8, 0], slotPositions[(offset + 5) % 8, 1], slotPositions[(offset + 5) % 8, 2]),
             "islocal", true, "time", speed));
         iTween.MoveTo(episode07, iTween.Hash("position", new Vector3(
-            array[(i + 6) % 8, 0], array[(i + 6) % 8, 1], array[(i + 6) % 8, 2]),
+            slotPositions[(offset + 6) % 8, 0], slotPositions[(offset + 6) % 8, 1], slotPositions[(offset + 6) % 8, 2]),
             "islocal", true, "time", speed));
         iTween.MoveTo(episode08, iTween.Hash("position", new Vector3(
-            array[(i + 7) % 8, 0], array[(i + 7) % 8, 1], array[(i + 7) % 8, 2]),
+            slotPositions[(offset + 7) % 8, 0], slotPositions[(offset + 7) % 8, 1], slotPositions[(offset + 7) % 8, 2]),
             "islocal", true, "time", speed));
     }
 
     void setSpriteDepths()
     {
-        GameObject[] gam = new GameObject[8]; 
-        // The index here is slot + 1 mod 8. So gam[1] holds the panel in slot 0, and gam[0] holds
-        // the one in slot 7.
-        gam[(i + 1) % 8] = episode01;
-        gam[(i + 2) % 8] = episode02;
-        gam[(i + 3) % 8] = episode03;
-        gam[(i + 4) % 8] = episode04;
-        gam[(i + 5) % 8] = episode05;
-        gam[(i + 6) % 8] = episode06;
-        gam[(i + 7) % 8] = episode07;
-        gam[(i + 8) % 8] = episode08;
+        GameObject[] panels = new GameObject[8]; 
+        // The index here is slot + 1 mod 8. So panels[1] holds the panel in slot 0, and panels[0]
+        // holds the one in slot 7.
+        panels[(offset + 1) % 8] = episode01;
+        panels[(offset + 2) % 8] = episode02;
+        panels[(offset + 3) % 8] = episode03;
+        panels[(offset + 4) % 8] = episode04;
+        panels[(offset + 5) % 8] = episode05;
+        panels[(offset + 6) % 8] = episode06;
+        panels[(offset + 7) % 8] = episode07;
+        panels[(offset + 8) % 8] = episode08;
 
         // Depth falls with distance from slot 0. Slot 0 gets 4, slots 1 and 7 get 3, slots 2 and 6
         // get 2, slots 3 and 5 get 1, and slot 4 gets 0.
-        UISprite[] sprites = gam[0].GetComponentsInChildren<UISprite>();
+        UISprite[] sprites = panels[0].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 3;
         }
 
-        sprites = gam[1].GetComponentsInChildren<UISprite>();
+        sprites = panels[1].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 4;
         }
 
-        sprites = gam[2].GetComponentsInChildren<UISprite>();
+        sprites = panels[2].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 3;
         }
 
-        sprites = gam[3].GetComponentsInChildren<UISprite>();
+        sprites = panels[3].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 2;
         }
 
-        sprites = gam[4].GetComponentsInChildren<UISprite>();
+        sprites = panels[4].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 1;
         }
 
-        sprites = gam[5].GetComponentsInChildren<UISprite>();
+        sprites = panels[5].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 0;
         }
 
-        sprites = gam[6].GetComponentsInChildren<UISprite>();
+        sprites = panels[6].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 1;
         }
 
-        sprites = gam[7].GetComponentsInChildren<UISprite>();
+        sprites = panels[7].GetComponentsInChildren<UISprite>();
         for (int j = 0; j < sprites.Length; j++)
         {
             sprites[j].depth = 2;
@@ -182,10 +182,10 @@ public class Carousel : MonoBehaviour
 
     void SlideLeft()
     {
-        i++;
-        if (i >= 8)
+        offset++;
+        if (offset >= 8)
         {
-            i = 0;
+            offset = 0;
         }
         move();
         // Depths switch at once, while panels are still tweening for speed seconds.
@@ -194,12 +194,12 @@ public class Carousel : MonoBehaviour
 
     void SlideRight()
     {
-        // In C#, % keeps the sign of a negative left operand, so i must be wrapped to 7 here
+        // In C#, % keeps the sign of a negative left operand, so offset must be wrapped to 7 here
         // before move() uses it as a modulo index.
-        i--;
-        if (i < 0)
+        offset--;
+        if (offset < 0)
         {
-            i = 7;
+            offset = 7;
         }
         move();
         setSpriteDepths();
