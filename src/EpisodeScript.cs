@@ -37,14 +37,13 @@ public class EpisodeScript : MonoBehaviour {
         else if (this.name.Contains("episode")) {
 
             // Characters 7 and 8 hold the episode number, e.g. "episode03" gives "03" and index 2.
-            // A shorter name throws, and a failed parse writes 0 over the initial 1.
-            string tempString = this.gameObject.name.Substring(7, 2);
-            int tempInt = 1;
-            int.TryParse(tempString, out tempInt);
+            // A shorter name throws, and a failed parse gives 0.
+            int episodeIndex;
+            int.TryParse(this.gameObject.name.Substring(7, 2), out episodeIndex);
 
             // Episode numbers are 1-based; the unlock array is 0-based.
-            tempInt--;
-            if (UserPrefs.episodeUnlockArray[tempInt]) {
+            episodeIndex--;
+            if (UserPrefs.episodeUnlockArray[episodeIndex]) {
                 this.gameObject.GetComponentInChildren<EpisodeLockScript>().removeLockOverlay();
             }
         }
