@@ -241,7 +241,7 @@ public class EpisodeScript : MonoBehaviour {
         }
     }
 
-    void delayedMethod() {
+    void delayedLevelPanel() {
 
         // Set before the swap so that Back and Escape treat the screen as the level panel.
         UserPrefs.currentMenu = 2;
@@ -258,7 +258,7 @@ public class EpisodeScript : MonoBehaviour {
 
         GameObject.FindGameObjectWithTag("EpisodeMenu").GetComponentInChildren<Carousel>().animate();
         // The 0.8 s delay lets the carousel animation finish before the episode menu is destroyed.
-        Invoke("delayedMethod", 0.8f);
+        Invoke("delayedLevelPanel", 0.8f);
     }
 
     void unlockEpisode(int selectedEpisode) {
