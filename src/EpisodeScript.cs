@@ -52,7 +52,7 @@ public class EpisodeScript : MonoBehaviour {
     void setCoinsLabel() {
 
         // The label only changes when this runs, so call it after every change to totalCoins.
-        coinsLabel.GetComponent<UILabel>().text = "" + UserPrefs.totalCoins + "";
+        coinsLabel.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
     }
 
     void delayedMenuLoading() {

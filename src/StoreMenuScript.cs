@@ -13,12 +13,9 @@ public class StoreMenuScript : MonoBehaviour {
 	private static GameObject coinsLabel;
 
 
-	/// <summary>
-	/// The empty-string concatenation only converts the integer coin count to text.
-	/// </summary>
 	void setCoinsLabel()
 	{
-		coinsLabel.GetComponent<UILabel>().text = ""+""+UserPrefs.totalCoins+"";
+		coinsLabel.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
 	}
 	void Start()
 	{
