@@ -43,17 +43,16 @@ public class LevelEndScript : MonoBehaviour {
             
             // The reward is 10 coins, plus 20 if currentLevelTime is at least 70, else plus 10 if
             // at least 50, e.g. 60 gives 20, 75 gives 30, 30 gives 10.
-            int tempCoins = 10;
+            int rewardCoins = 10;
 
-            if (UserPrefs.currentLevelTime >= 70) tempCoins += 20;
-            else if(UserPrefs.currentLevelTime >= 50) tempCoins += 10;
+            if (UserPrefs.currentLevelTime >= 70) rewardCoins += 20;
+            else if(UserPrefs.currentLevelTime >= 50) rewardCoins += 10;
 
-            UILabel tempLabelObj = this.gameObject.GetComponent<UILabel>();
-            tempLabelObj.text = "+" + tempCoins + " Coins";
+            this.gameObject.GetComponent<UILabel>().text = "+" + rewardCoins + " Coins";
 
             // Coins are credited every time this label starts, once per shown end screen.
-            UserPrefs.totalCoins += tempCoins;
-            UserPrefs.collectCoins += tempCoins;
+            UserPrefs.totalCoins += rewardCoins;
+            UserPrefs.collectCoins += rewardCoins;
 
             //if current level is next level after last level, then next level should be unlocked for current episode
             if((UserPrefs.currentLevel % UserPrefs.levelsPerEpisode) >= UserPrefs.levelUnlockArray[UserPrefs.currentEpisode - 1]) {
