@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class EpisodeLockScript : MonoBehaviour
 {
-    public EpisodeLockScript()
-    {
-    }
-
     public void removeLockOverlay()
     {
         // Deactivating this object hides the overlay and all its children.
