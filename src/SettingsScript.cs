@@ -151,7 +151,7 @@ public class SettingsScript : MonoBehaviour {
 			GameObject truck = GameObject.FindWithTag("Truck");
 			if(truck)
 			{
-				GameObject.FindGameObjectWithTag("Truck").rigidbody.isKinematic = false;;
+				GameObject.FindGameObjectWithTag("Truck").rigidbody.isKinematic = false;
 			}
 		}
 	}
@@ -191,9 +191,9 @@ public class SettingsScript : MonoBehaviour {
 						
 		// Without a Steering object (not in a level) there are no on-screen controls to update, so
 		// the method returns after saving. Tilt (1) leaves all three renderers hidden.
-		GameObject go = GameObject.FindWithTag("Steering");
+		GameObject steering = GameObject.FindWithTag("Steering");
 		
-		if(go == null)
+		if(steering == null)
 			return;
 		
 		GameObject.FindWithTag("Steering").renderer.enabled = false;
