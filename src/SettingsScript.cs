@@ -151,7 +151,7 @@ public class SettingsScript : MonoBehaviour {
 			GameObject truck = GameObject.FindWithTag("Truck");
 			if(truck)
 			{
-				GameObject.FindGameObjectWithTag("Truck").rigidbody.isKinematic = false;
+				truck.rigidbody.isKinematic = false;
 			}
 		}
 	}
@@ -196,13 +196,13 @@ public class SettingsScript : MonoBehaviour {
 		if(steering == null)
 			return;
 		
-		GameObject.FindWithTag("Steering").renderer.enabled = false;
+		steering.renderer.enabled = false;
 		GameObject.FindGameObjectWithTag("LeftTurnSteering").renderer.enabled = false;
 		GameObject.FindGameObjectWithTag("RightTurnSteering").renderer.enabled = false;
 		
 		if(UserPrefs.accelerometerFactor == 0)
 		{
-			GameObject.FindWithTag("Steering").renderer.enabled = true;
+			steering.renderer.enabled = true;
 		}
 		
 		else if(UserPrefs.accelerometerFactor == 2)
